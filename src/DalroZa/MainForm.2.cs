@@ -1,15 +1,18 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Data.OleDb;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Linq;
+using Ude;
 using Timer = System.Threading.Timer;
 
 namespace DalroZa
@@ -226,9 +229,9 @@ namespace DalroZa
                         deletecommand.ExecuteNonQuery();
                     }
                     ConvertConnection.Close();
-                    // The grid row is removed in place instead of reloading the table from the
-                    // database.
-                    MatchRulesGridView.Rows.RemoveAt(selectedrowindex);
+                    // The grid row is removed in place, through its bound row, instead of reloading
+                    // the table from the database (Mono's Rows.RemoveAt leaves a bound row behind).
+                    ((DataRowView)selectedRow.DataBoundItem).Delete();
                 }
             }
         }
@@ -242,6 +245,14 @@ namespace DalroZa
         private void ChkBoxTrEngchar_CheckedChanged(object sender, EventArgs e)
         {
             Properties.Settings.Default.IsChkBoxTrEngchar = ChkBoxTrEngchar.Checked;
+            Properties.Settings.Default.Save();
+        }
+        private void SetSettings()
+        {
+            Properties.Settings.Default.IsOtoSendScale = ChkBoxAutoSend.Checked;
+            Properties.Settings.Default.IsChkBoxTrEngchar = ChkBoxTrEngchar.Checked;
+            Properties.Settings.Default.IsOpeningFirstRun = ChkBoxAcilistaCalistir.Checked;
+            Properties.Settings.Default.IsOto = ChkBoxAutoImport.Checked;
             Properties.Settings.Default.Save();
         }
 
@@ -290,7 +301,7 @@ namespace DalroZa
 
                     // Unchecking here fires this handler again with Checked false, which saves
                     // IsOto as false and turns the watcher off.
-                    ChkBoxAutoImport.Checked = false;
+                    ChkBoxAutoImport.CheckState = CheckState.Unchecked;
                     BtnBrowsePLUPath.Focus();
                     BtnBrowsePLUPath.BackColor = System.Drawing.Color.Aqua;
 
@@ -472,6 +483,138 @@ namespace DalroZa
             {
                 Console.WriteLine("Hata: " + ex.Message);
             }
+        }
+        private void BtnBrowsePLUPath_Click(object sender, EventArgs e)
+        {
+            using (FolderBrowserDialog dialog = new FolderBrowserDialog())
+            {
+                dialog.SelectedPath = Properties.Settings.Default.importdirectory;
+                if (dialog.ShowDialog() == DialogResult.OK)
+                {
+                    Properties.Settings.Default.importdirectory = dialog.SelectedPath;
+                    Properties.Settings.Default.Save();
+                }
+            }
+        }
+        /// <summary>
+        /// Runs on the worker thread. The import line counts lines from 1, and each field's start
+        /// counts characters from 1; a line that can't be imported goes to hataliplular.txt.
+        /// </summary>
+        private void ImportTextFile()
+        {
+            string path = null, importLine = null;
+            var fields = new List<(string Column, int Start, int Length)>();
+            Invoke((MethodInvoker)(() =>
+            {
+                path = m_txtBoxPLUpath.Text;
+                importLine = TxtBoxImportLine.Text;
+                foreach (DataGridViewRow row in DataGridViewImport.Rows)
+                {
+                    if (!row.IsNewRow && int.TryParse(row.Cells[1].Value?.ToString(), out int start) && int.TryParse(row.Cells[2].Value?.ToString(), out int length))
+                    {
+                        fields.Add((row.Cells[0].Value?.ToString(), start, length));
+                    }
+                }
+            }));
+
+            byte[] bytes = File.ReadAllBytes(path);
+            CharsetDetector detector = new CharsetDetector();
+            detector.Feed(bytes, 0, bytes.Length);
+            detector.DataEnd();
+            string content = Encoding.GetEncoding(detector.Charset ?? "utf-8").GetString(bytes).TrimStart('\uFEFF');
+            string[] lines = content.Replace("\r\n", "\n").Split('\n');
+            int firstLine = int.TryParse(importLine, out int n) && n > 1 ? n - 1 : 0;
+            Invoke((MethodInvoker)(() => progressBar1.Maximum = lines.Length));
+
+            DataTable rules = new DataTable();
+            using (OleDbConnection connection = new OleDbConnection(connectionString))
+            using (OleDbDataAdapter adapter = new OleDbDataAdapter(new OleDbCommand("SELECT * FROM MatchingRules", connection)))
+            {
+                adapter.Fill(rules);
+            }
+            bool trEngchar = Properties.Settings.Default.IsChkBoxTrEngchar;
+
+            using (StreamWriter faulty = File.CreateText("hataliplular.txt"))
+            using (OleDbConnection connection = new OleDbConnection(GARLETORConnection.ConnectionString))
+            {
+                connection.Open();
+                for (int i = firstLine; i < lines.Length; i++)
+                {
+                    BgWorker.ReportProgress(i + 1);
+                    string line = lines[i];
+                    if (string.IsNullOrWhiteSpace(line))
+                        continue;
+                    // A field whose start lies past the end of the line makes the line too short.
+                    if (fields.Any(f => f.Start < 1 || f.Start > line.Length) || !fields.Any(f => f.Column == "PLUID"))
+                    {
+                        faulty.WriteLine(line);
+                        continue;
+                    }
+                    var values = new List<string>();
+                    foreach (var field in fields)
+                    {
+                        string text = line.Substring(field.Start - 1, Math.Min(field.Length, line.Length - field.Start + 1)).Trim();
+                        DataRow rule = rules.Rows.Cast<DataRow>().FirstOrDefault(r => r["DataArea"].ToString() == field.Column && r["TextValue"].ToString() == text);
+                        if (rule != null)
+                            text = rule["TableValue"].ToString();
+                        if (trEngchar)
+                            text = text.Replace('ç', 'c').Replace('ğ', 'g').Replace('ı', 'i').Replace('ö', 'o').Replace('ş', 's').Replace('ü', 'u')
+                                       .Replace('Ç', 'C').Replace('Ğ', 'G').Replace('İ', 'I').Replace('Ö', 'O').Replace('Ş', 'S').Replace('Ü', 'U');
+                        values.Add(text);
+                    }
+                    string pluid = values[fields.FindIndex(f => f.Column == "PLUID")];
+                    try
+                    {
+                        if (pluid.Length == 0)
+                            throw new FormatException("PLUID yok");
+                        using (OleDbCommand delete = new OleDbCommand("DELETE FROM PLU WHERE PLUID = @PLUID", connection))
+                        {
+                            delete.Parameters.AddWithValue("@PLUID", pluid);
+                            delete.ExecuteNonQuery();
+                        }
+                        string columns = string.Join(", ", fields.Select(f => "[" + f.Column + "]"));
+                        string parameters = string.Join(", ", fields.Select((f, index) => "@p" + index));
+                        using (OleDbCommand insert = new OleDbCommand($"INSERT INTO PLU ({columns}) VALUES ({parameters})", connection))
+                        {
+                            for (int index = 0; index < values.Count; index++)
+                                insert.Parameters.AddWithValue("@p" + index, values[index]);
+                            insert.ExecuteNonQuery();
+                        }
+                    }
+                    catch (Exception)
+                    {
+                        faulty.WriteLine(line);
+                    }
+                }
+            }
+
+            Invoke((MethodInvoker)(() =>
+            {
+                PLUListing();
+                CheckFileAndSetTabVisibility();
+            }));
+        }
+        /// <summary>
+        /// Writes the layout in DataGridViewImport to the layout XML named in txtBoxCommon, beside
+        /// the program, in the form UpdateFieldsForFile reads.
+        /// </summary>
+        private void CreateXMLFile()
+        {
+            if (string.IsNullOrWhiteSpace(txtBoxCommon.Text))
+                return;
+            XElement xml = new XElement("DocumentElement");
+            int id = 0;
+            foreach (DataGridViewRow row in DataGridViewImport.Rows)
+            {
+                if (row.IsNewRow)
+                    continue;
+                xml.Add(new XElement("Row",
+                    new XElement("ID", ++id),
+                    new XElement("ColumnName", row.Cells[0].Value),
+                    new XElement("StartValue", row.Cells[1].Value),
+                    new XElement("DataLength", row.Cells[2].Value)));
+            }
+            xml.Save(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, $"{txtBoxCommon.Text}.xml"));
         }
         #endregion
         private void NotifyIcon_MouseDoubleClick(object sender, MouseEventArgs e)

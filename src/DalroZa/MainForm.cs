@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Data.OleDb;
@@ -19,6 +20,82 @@ namespace DalroZa
 {
     public partial class MainForm : Form
     {
+        private readonly string connectionString = @"Provider=Microsoft.Jet.OLEDB.4.0; Data Source=Convert.mdb";
+        private readonly OleDbConnection ConvertConnection;
+        private readonly OleDbConnection GARLETORConnection = new OleDbConnection(@"Provider=Microsoft.Jet.OLEDB.4.0; Data Source=GARLETOR.mdb");
+        private readonly DataTable ConverterSuffixTablo = new DataTable();
+
+        private readonly Queue<string> _fileQueue = new Queue<string>();
+        private readonly HashSet<string> _processingFiles = new HashSet<string>();
+        private readonly HashSet<string> importFileNames = new HashSet<string>();
+        private readonly object _lockObj = new object();
+        private readonly Dictionary<string, DateTime> _lastChangedTimes = new Dictionary<string, DateTime>();
+        private bool _isProcessing;
+        private readonly int _processingTimeout = 5000;
+
+        private string IP;
+        private string Port;
+        private bool sendEmail;
+        private string LicenseDemandID;
+        private string LicenseNumber;
+        private string MailAccount;
+        private string MailAccountPassword;
+        private string ToEmail;
+        private string MailSubject;
+        private string MailBody;
+        private readonly string ProgramVersion = Application.ProductVersion;
+
+        public MainForm()
+        {
+            InitializeComponent();
+            ConvertConnection = new OleDbConnection(connectionString);
+        }
+
+        private void MainForm_Load(object sender, EventArgs e)
+        {
+            // Runs at every start; it ends the program when there is no internet.
+            InternetAndEmailProcedure();
+            PLUListing();
+            // The columns a layout can fill, for the DataArea of a matching rule.
+            foreach (DataGridViewColumn column in PLUGridView.Columns)
+            {
+                CmbBoxPLUType.Items.Add(column.DataPropertyName);
+            }
+            ConverterSuffixList();
+            ImportPLULine();
+            ScaleList();
+            ListMatchRules();
+
+            ConvertConnection.Open();
+            DataTable presets = new DataTable();
+            using (OleDbDataAdapter adapter = new OleDbDataAdapter(new OleDbCommand("SELECT * FROM PLULine", ConvertConnection)))
+            {
+                adapter.Fill(presets);
+            }
+            ConvertConnection.Close();
+            DataGridViewPresetPLU.DataSource = presets;
+
+            IPXML();
+            CheckFileAndSetTabVisibility();
+
+            // CheckState rather than Checked for the boxes handled on CheckStateChanged: Mono raises
+            // that event only when CheckState is set. Auto import resumes here when it was on.
+            ChkBoxAutoSend.CheckState = Properties.Settings.Default.IsOtoSendScale ? CheckState.Checked : CheckState.Unchecked;
+            ChkBoxTrEngchar.Checked = Properties.Settings.Default.IsChkBoxTrEngchar;
+            ChkBoxAcilistaCalistir.Checked = Properties.Settings.Default.IsOpeningFirstRun;
+            ChkBoxAutoImport.CheckState = Properties.Settings.Default.IsOto ? CheckState.Checked : CheckState.Unchecked;
+        }
+
+        private void MainForm_Resize(object sender, EventArgs e)
+        {
+            // A minimised window goes to the tray; NotifyIcon_MouseDoubleClick brings it back.
+            if (WindowState == FormWindowState.Minimized)
+            {
+                Hide();
+                TrayIcon.Visible = true;
+            }
+        }
+
         private void InternetAndEmailProcedure()
         {
             // The "Gonderildi" flag is 1 only after a successful send, so the mail goes out once
@@ -324,6 +401,24 @@ namespace DalroZa
             // SıraNo stays in the bound table but is hidden from the user; it must exist or this
             // line throws.
             m_ScaleIPGridView.Columns["SıraNo"].Visible = false;
+        }
+
+        private void ListMatchRules()
+        {
+            ConvertConnection.Open();
+            const string sql = "SELECT * FROM MatchingRules";
+            OleDbCommand myOleDbCommand = new OleDbCommand(sql, ConvertConnection);
+            OleDbDataAdapter mydataadapter = new OleDbDataAdapter(myOleDbCommand);
+            DataTable MatchRulesTable = new DataTable();
+            mydataadapter.Fill(MatchRulesTable);
+            MatchRulesGridView.DataSource = MatchRulesTable;
+            ConvertConnection.Close();
+
+            // MatchRulesGridView_CellClick deletes the clicked row's rule from this column.
+            if (!MatchRulesGridView.Columns.Contains("Sil"))
+            {
+                MatchRulesGridView.Columns.Add(new DataGridViewButtonColumn { Name = "Sil", HeaderText = "Sil", Text = "Sil", UseColumnTextForButtonValue = true });
+            }
         }
     }
 }
