@@ -3,7 +3,9 @@
 # www.google.com.tr (HTTPS, port 443) and smtp.py for smtp.yandex.com (SMTP with STARTTLS, port
 # 587). Needs root: it points both names at 127.0.0.1 in /etc/hosts and binds port 443.
 # It makes a local CA and one certificate for both names with openssl, and adds the CA to the
-# current user's Mono trust store (cert-sync --user). Received mail is kept in mail/.
+# current user's Mono trust store (cert-sync --user; the CA's name is new each time, since
+# cert-sync loses a certificate that replaces another of the same name). Received mail is kept
+# in mail/.
 #   bash stubs/internet/run.sh start | stop
 set -euo pipefail
 here=$(cd "$(dirname "$0")" && pwd)
@@ -17,7 +19,7 @@ start)
     grep -q "www.google.com.tr" /etc/hosts || echo "127.0.0.1 www.google.com.tr smtp.yandex.com" >> /etc/hosts
     mkdir -p "$state"
     if [ ! -f "$state/server.pem" ]; then
-        openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj "/CN=DalroZa stand-in CA" \
+        openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj "/CN=DalroZa stand-in CA $(date +%s)" \
             -keyout "$state/ca.key" -out "$state/ca.pem"
         openssl req -newkey rsa:2048 -nodes -subj "/CN=www.google.com.tr" \
             -keyout "$state/server.key" -out "$state/server.csr"
