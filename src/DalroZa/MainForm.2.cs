@@ -533,6 +533,7 @@ namespace DalroZa
                 adapter.Fill(rules);
             }
             bool trEngchar = Properties.Settings.Default.IsChkBoxTrEngchar;
+            int pluidField = fields.FindIndex(f => f.Column == "PLUID");
 
             using (StreamWriter faulty = File.CreateText("hataliplular.txt"))
             using (OleDbConnection connection = new OleDbConnection(GARLETORConnection.ConnectionString))
@@ -545,7 +546,7 @@ namespace DalroZa
                     if (string.IsNullOrWhiteSpace(line))
                         continue;
                     // A field whose start lies past the end of the line makes the line too short.
-                    if (fields.Any(f => f.Start < 1 || f.Start > line.Length) || !fields.Any(f => f.Column == "PLUID"))
+                    if (fields.Any(f => f.Start < 1 || f.Start > line.Length) || pluidField < 0)
                     {
                         faulty.WriteLine(line);
                         continue;
@@ -562,7 +563,7 @@ namespace DalroZa
                                        .Replace('Ç', 'C').Replace('Ğ', 'G').Replace('İ', 'I').Replace('Ö', 'O').Replace('Ş', 'S').Replace('Ü', 'U');
                         values.Add(text);
                     }
-                    string pluid = values[fields.FindIndex(f => f.Column == "PLUID")];
+                    string pluid = values[pluidField];
                     try
                     {
                         if (pluid.Length == 0)

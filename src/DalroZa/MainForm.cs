@@ -66,15 +66,6 @@ namespace DalroZa
             ScaleList();
             ListMatchRules();
 
-            ConvertConnection.Open();
-            DataTable presets = new DataTable();
-            using (OleDbDataAdapter adapter = new OleDbDataAdapter(new OleDbCommand("SELECT * FROM PLULine", ConvertConnection)))
-            {
-                adapter.Fill(presets);
-            }
-            ConvertConnection.Close();
-            DataGridViewPresetPLU.DataSource = presets;
-
             IPXML();
             CheckFileAndSetTabVisibility();
 
@@ -378,6 +369,8 @@ namespace DalroZa
             DataTable PLULine = new DataTable();
             mydataadapter.Fill(PLULine);
             ConvertConnection.Close();
+            // The same rows are the presets UpdateFieldsForFile looks the PLU files up in.
+            DataGridViewPresetPLU.DataSource = PLULine;
 
             // Only the first row's "PLU Satırı" value is used; an empty table leaves the text box
             // unchanged.
