@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using DalroZa;
@@ -11,13 +12,24 @@ namespace Tests
 {
     /// <summary>
     /// Each test runs in a folder of its own with new databases made from DalroZa's schema, the
-    /// settings at their defaults and both registry flags at 1, so no start reaches the network.
+    /// settings at their defaults and both registry flags at 1, so no start reaches the network;
+    /// the user's flags are put back as the test found them.
     /// </summary>
     [Collection("MainForm")]
     public abstract class FormTest : IDisposable
     {
         protected readonly string Folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         protected MainForm Form;
+
+        const string FlagsKey = @"SOFTWARE\ElroVo\DalroZaScale";
+        static readonly string[] FlagNames = { "Internet", "Gonderildi" };
+
+        /// <summary>
+        /// The user's flags before the test: the first key of their path that was absent, or else
+        /// each value (null where absent).
+        /// </summary>
+        private readonly string absentKey = new[] { @"SOFTWARE\ElroVo", FlagsKey }.FirstOrDefault(name => { using (RegistryKey key = Registry.CurrentUser.OpenSubKey(name)) return key == null; });
+        private readonly object[] userFlags = FlagNames.Select(name => Registry.GetValue(@"HKEY_CURRENT_USER\" + FlagsKey, name, null)).ToArray();
 
         protected FormTest()
         {
@@ -31,7 +43,7 @@ namespace Tests
 
         protected static void SetFlags(int internet, int gonderildi)
         {
-            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\ElroVo\DalroZaScale"))
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(FlagsKey))
             {
                 key.SetValue("Internet", internet);
                 key.SetValue("Gonderildi", gonderildi);
@@ -90,6 +102,15 @@ namespace Tests
             Form?.Dispose();
             Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
             Directory.Delete(Folder, true);
+            if (absentKey != null)
+                Registry.CurrentUser.DeleteSubKeyTree(absentKey, false);
+            else
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(FlagsKey))
+                    for (int i = 0; i < FlagNames.Length; i++)
+                        if (userFlags[i] == null)
+                            key.DeleteValue(FlagNames[i], false);
+                        else
+                            key.SetValue(FlagNames[i], userFlags[i]);
         }
     }
 }
