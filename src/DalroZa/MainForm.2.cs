@@ -534,6 +534,8 @@ namespace DalroZa
             }
             bool trEngchar = Properties.Settings.Default.IsChkBoxTrEngchar;
             int pluidField = fields.FindIndex(f => f.Column == "PLUID");
+            string columns = string.Join(", ", fields.Select(f => "[" + f.Column + "]"));
+            string parameters = string.Join(", ", fields.Select((f, index) => "@p" + index));
 
             using (StreamWriter faulty = File.CreateText("hataliplular.txt"))
             using (OleDbConnection connection = new OleDbConnection(GARLETORConnection.ConnectionString))
@@ -573,8 +575,6 @@ namespace DalroZa
                             delete.Parameters.AddWithValue("@PLUID", pluid);
                             delete.ExecuteNonQuery();
                         }
-                        string columns = string.Join(", ", fields.Select(f => "[" + f.Column + "]"));
-                        string parameters = string.Join(", ", fields.Select((f, index) => "@p" + index));
                         using (OleDbCommand insert = new OleDbCommand($"INSERT INTO PLU ({columns}) VALUES ({parameters})", connection))
                         {
                             for (int index = 0; index < values.Count; index++)
