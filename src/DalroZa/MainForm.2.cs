@@ -93,9 +93,9 @@ namespace DalroZa
             {
                 ImportTextFile();
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
-                Console.WriteLine("Import Dosyası işlemi sırasında hata oluştu: ");
+                Console.WriteLine("Import Dosyası işlemi sırasında hata oluştu: " + ex.Message);
             }
             // Result is set even when the import throws, because the exception is swallowed above.
             // RunWorkerCompleted therefore always gets the path back to release it.
@@ -130,7 +130,7 @@ namespace DalroZa
             #endregion
             lblCount.Text = _fileQueue.Count.ToString();
             #region LOCKALANI
-            lock (_fileQueue)
+            lock (_lockObj)
             {
                 // The path comes back through e.Result, the same value passed to RunWorkerAsync.
                 _processingFiles.Remove((string)e.Result);
@@ -204,8 +204,8 @@ namespace DalroZa
         }
         private void MatchRulesGridView_CellClick(object sender, DataGridViewCellEventArgs e)
         {
-            // A ColumnIndex of -1 means the row header was clicked.
-            if (e.ColumnIndex != -1)
+            // A ColumnIndex of -1 means the row header was clicked, a RowIndex of -1 the column header.
+            if (e.ColumnIndex != -1 && e.RowIndex != -1)
             {
                 if (MatchRulesGridView.Columns[e.ColumnIndex].HeaderText == "Sil")
                 {
@@ -218,17 +218,23 @@ namespace DalroZa
 
                     string deletequery = "DELETE FROM MatchingRules WHERE SıraNo=@SıraNo";
 
-                    using (OleDbCommand deletecommand = new OleDbCommand(deletequery, ConvertConnection))
+                    try
                     {
+                        using (OleDbCommand deletecommand = new OleDbCommand(deletequery, ConvertConnection))
+                        {
 
-                        ConvertConnection.Open();
-                        // OleDb binds parameters by position, not by name, so this value fills the
-                        // single placeholder whatever name it is given.
-                        deletecommand.Parameters.AddWithValue("@SatırNo", selectedValue);
+                            ConvertConnection.Open();
+                            // OleDb binds parameters by position, not by name, so this value fills the
+                            // single placeholder whatever name it is given.
+                            deletecommand.Parameters.AddWithValue("@SatırNo", selectedValue);
 
-                        deletecommand.ExecuteNonQuery();
+                            deletecommand.ExecuteNonQuery();
+                        }
                     }
-                    ConvertConnection.Close();
+                    finally
+                    {
+                        ConvertConnection.Close();
+                    }
                     // The grid row is removed in place, through its bound row, instead of reloading
                     // the table from the database (Mono's Rows.RemoveAt leaves a bound row behind).
                     ((DataRowView)selectedRow.DataBoundItem).Delete();

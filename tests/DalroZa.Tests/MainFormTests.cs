@@ -80,6 +80,9 @@ namespace Tests
             Assert.Equal("KG", rules.Rows[0].Cells["TextValue"].Value);
             int sil = rules.Columns["Sil"].Index;
             rules.CurrentCell = rules.Rows[0].Cells[sil];
+            // A click on the column's header, with the rule's row selected, deletes nothing.
+            Call("MatchRulesGridView_CellClick", rules, new DataGridViewCellEventArgs(sil, -1));
+            Assert.Equal(1L, Sql("Convert", "SELECT COUNT(*) FROM MatchingRules"));
             Call("MatchRulesGridView_CellClick", rules, new DataGridViewCellEventArgs(sil, 0));
             Assert.Equal(0L, Sql("Convert", "SELECT COUNT(*) FROM MatchingRules"));
             Assert.DoesNotContain(rules.Rows.Cast<DataGridViewRow>(), row => !row.IsNewRow);
