@@ -345,9 +345,15 @@ namespace DalroZa
       
             // Fill adds rows to the shared ConverterSuffixTablo field, so calling this again
             // without clearing it appends duplicate rows.
-            mydataadapter.Fill(ConverterSuffixTablo);
-            ConverterSuffixGridView.DataSource = ConverterSuffixTablo;
-            ConvertConnection.Close();
+            try
+            {
+                mydataadapter.Fill(ConverterSuffixTablo);
+                ConverterSuffixGridView.DataSource = ConverterSuffixTablo;
+            }
+            finally
+            {
+                ConvertConnection.Close();
+            }
             
             ConverterSuffixGridView.Columns["ID"].ReadOnly = true;
             // Positions 1 to 4 assume ID is column 0 followed by the four flag and format columns
@@ -367,8 +373,14 @@ namespace DalroZa
             OleDbCommand myOleDbCommand = new OleDbCommand(sql, ConvertConnection);
             OleDbDataAdapter mydataadapter = new OleDbDataAdapter(myOleDbCommand);
             DataTable PLULine = new DataTable();
-            mydataadapter.Fill(PLULine);
-            ConvertConnection.Close();
+            try
+            {
+                mydataadapter.Fill(PLULine);
+            }
+            finally
+            {
+                ConvertConnection.Close();
+            }
             // The same rows are the presets UpdateFieldsForFile looks the PLU files up in.
             DataGridViewPresetPLU.DataSource = PLULine;
 
@@ -387,10 +399,15 @@ namespace DalroZa
             OleDbCommand myOleDbCommand = new OleDbCommand(sql, ConvertConnection);
             OleDbDataAdapter mydataadapter = new OleDbDataAdapter(myOleDbCommand);
             DataTable ScaleTable = new DataTable();
-            mydataadapter.Fill(ScaleTable);
-            m_ScaleIPGridView.DataSource = ScaleTable;
-
-            ConvertConnection.Close();
+            try
+            {
+                mydataadapter.Fill(ScaleTable);
+                m_ScaleIPGridView.DataSource = ScaleTable;
+            }
+            finally
+            {
+                ConvertConnection.Close();
+            }
             // SıraNo stays in the bound table but is hidden from the user; it must exist or this
             // line throws.
             m_ScaleIPGridView.Columns["SıraNo"].Visible = false;
@@ -403,9 +420,15 @@ namespace DalroZa
             OleDbCommand myOleDbCommand = new OleDbCommand(sql, ConvertConnection);
             OleDbDataAdapter mydataadapter = new OleDbDataAdapter(myOleDbCommand);
             DataTable MatchRulesTable = new DataTable();
-            mydataadapter.Fill(MatchRulesTable);
-            MatchRulesGridView.DataSource = MatchRulesTable;
-            ConvertConnection.Close();
+            try
+            {
+                mydataadapter.Fill(MatchRulesTable);
+                MatchRulesGridView.DataSource = MatchRulesTable;
+            }
+            finally
+            {
+                ConvertConnection.Close();
+            }
 
             // MatchRulesGridView_CellClick deletes the clicked row's rule from this column.
             if (!MatchRulesGridView.Columns.Contains("Sil"))
