@@ -37,7 +37,7 @@ namespace GARLETOR.MAKER
             MakerPtr = IntPtr.Zero;
         }
 
-        public bool isEmpty => MakerPtr != IntPtr.Zero;
+        public bool isEmpty => MakerPtr == IntPtr.Zero;
 
         /// <summary>
         /// Reads the native last-error text for this handle. It is meaningful after a call has

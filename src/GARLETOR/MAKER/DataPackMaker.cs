@@ -36,7 +36,7 @@ namespace GARLETOR.MAKER
             _MakerPackPtr = IntPtr.Zero;
         }
 
-        public bool isEmpty => _MakerPackPtr != IntPtr.Zero;
+        public bool isEmpty => _MakerPackPtr == IntPtr.Zero;
 
         public string ErrorMessage => DataPack.MDSDataPack_GetLastError(_MakerPackPtr).PtrToAnsiString();
         /// <summary>
