@@ -35,12 +35,12 @@ namespace DalroZa
                     string deleteQry = "DELETE FROM ScaleList WHERE " +
                                        "SıraNo = @SıraNo";
 
-                    using (OleDbCommand connection1 = new OleDbCommand(deleteQry, connect))
+                    using (OleDbCommand deleteCommand = new OleDbCommand(deleteQry, connect))
                     {
                         // Non-numeric text makes Convert.ToInt32 throw a FormatException. It is
                         // caught below, and the grid reload is then skipped.
-                        connection1.Parameters.AddWithValue("@SıraNo", Convert.ToInt32(txtScaleIPRowNumber.Text.Trim()));
-                        int rowsAffected = connection1.ExecuteNonQuery();
+                        deleteCommand.Parameters.AddWithValue("@SıraNo", Convert.ToInt32(txtScaleIPRowNumber.Text.Trim()));
+                        int rowsAffected = deleteCommand.ExecuteNonQuery();
                         if (rowsAffected == 0)
                         {
                             Console.WriteLine("Hiçbir kayıt silinmedi. Girilen 'SıraNo' değeri bulunamadı.");
@@ -134,8 +134,7 @@ namespace DalroZa
             {
                 // The path comes back through e.Result, the same value passed to RunWorkerAsync.
                 _processingFiles.Remove((string)e.Result);
-                string args = e.Result as string;
-                StartProcessingTimeout(args);
+                StartProcessingTimeout((string)e.Result);
                 // _isProcessing must be cleared before ProcessNextFile, or the next queued file
                 // would never be dequeued.
                 _isProcessing = false;
@@ -186,13 +185,13 @@ namespace DalroZa
             // fills the placeholders by position.
             string cQuery = "INSERT INTO MatchingRules (DataArea, TextValue, TableValue) " +
                             "values (@DataArea, @TextValue, @TableValue)";
-            OleDbCommand cDbCommnd = new OleDbCommand(cQuery, ConvertConnection);
-            cDbCommnd.Parameters.AddWithValue("@DataArea", CmbBoxPLUType.Text);
-            cDbCommnd.Parameters.AddWithValue("@TextValue", TxtBoxSourceText.Text);
-            cDbCommnd.Parameters.AddWithValue("@TableValue", TxtBoxDataValue.Text);
+            OleDbCommand cDbCommand = new OleDbCommand(cQuery, ConvertConnection);
+            cDbCommand.Parameters.AddWithValue("@DataArea", CmbBoxPLUType.Text);
+            cDbCommand.Parameters.AddWithValue("@TextValue", TxtBoxSourceText.Text);
+            cDbCommand.Parameters.AddWithValue("@TableValue", TxtBoxDataValue.Text);
             try
             {
-                cDbCommnd.ExecuteNonQuery();
+                cDbCommand.ExecuteNonQuery();
                 ConvertConnection.Close();
                 ListMatchRules();
             }
@@ -420,22 +419,22 @@ namespace DalroZa
         {
             try
             {
-                bool Fileisfound = false;
+                bool fileIsFound = false;
                 foreach (DataGridViewRow row in DataGridViewPresetPLU.Rows)
                 {
                     // Column 2 holds the PLU file name. The first matching row is used and the
                     // method returns after it, even when the layout XML is missing.
                     if (row.Cells[2].Value != null && row.Cells[2].Value.ToString().Trim() == fileName.Trim())
                     {
-                        Fileisfound = true;
+                        fileIsFound = true;
 
                         //PLUImport Yeri
                         TxtBoxImportLine.Text = row.Cells[3]?.Value?.ToString() ?? string.Empty;
                         m_txtBoxPLUpath.Text = row.Cells[4]?.Value?.ToString() ?? string.Empty;
-                        string rows2_3 = row.Cells[2]?.Value?.ToString() ?? string.Empty;
+                        string pluFileName = row.Cells[2]?.Value?.ToString() ?? string.Empty;
                         // Column 4 is the folder and column 2 the file name. An empty folder gives
                         // a path that starts with a backslash.
-                        m_txtBoxPLUpath.Text = m_txtBoxPLUpath.Text + "\\" + rows2_3;
+                        m_txtBoxPLUpath.Text = m_txtBoxPLUpath.Text + "\\" + pluFileName;
 
 
                         //CommonFileName
@@ -463,11 +462,11 @@ namespace DalroZa
                         DataGridViewImport.Rows.Clear();
 
                         // XML'deki veriyi DataGridView'a ekle
-                        foreach (XElement row1 in xml.Elements("Row"))
+                        foreach (XElement xmlRow in xml.Elements("Row"))
                         {
-                            string columnName = row1.Element("ColumnName")?.Value ?? string.Empty;
-                            string startValue = row1.Element("StartValue")?.Value ?? string.Empty;
-                            string dataLength = row1.Element("DataLength")?.Value ?? string.Empty;
+                            string columnName = xmlRow.Element("ColumnName")?.Value ?? string.Empty;
+                            string startValue = xmlRow.Element("StartValue")?.Value ?? string.Empty;
+                            string dataLength = xmlRow.Element("DataLength")?.Value ?? string.Empty;
 
                             // "ID" sütununu atla
                             if (columnName != "ID")
@@ -482,7 +481,7 @@ namespace DalroZa
                     }
                 }
                 // This message appears only when no grid row matched at all.
-                if (!Fileisfound) { Console.WriteLine("Eşleşen dosya adı bulunamadı."); }
+                if (!fileIsFound) { Console.WriteLine("Eşleşen dosya adı bulunamadı."); }
 
             }
             catch (Exception ex)
