@@ -223,9 +223,7 @@ namespace DalroZa
                         {
 
                             ConvertConnection.Open();
-                            // OleDb binds parameters by position, not by name, so this value fills the
-                            // single placeholder whatever name it is given.
-                            deletecommand.Parameters.AddWithValue("@SatırNo", selectedValue);
+                            deletecommand.Parameters.AddWithValue("@SıraNo", selectedValue);
 
                             deletecommand.ExecuteNonQuery();
                         }
