@@ -8,7 +8,7 @@ if ! command -v mono >/dev/null || ! command -v xvfb-run >/dev/null || ! command
     DEBIAN_FRONTEND=noninteractive apt-get install -y mono-complete gcc xvfb xauth openbox
 fi
 dotnet build DalroZa.sln
-# D2's tests expect the mail server out of reach: the stand-ins of stubs/internet are stopped.
+# The activation mail's tests expect the mail server out of reach: the stand-ins of stubs/internet are stopped.
 bash stubs/internet/run.sh stop
 runner=$(ls "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 export MONO_IOMAP=all
