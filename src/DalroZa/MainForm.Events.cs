@@ -19,7 +19,7 @@ namespace DalroZa
 {
     public partial class MainForm : System.Windows.Forms.Form
     {
-        #region BUTTON_eVENTS
+        #region BUTTON_EVENTS
         private void BtnDeleteScaleIP_Click(object sender, EventArgs e)
         {
             if (string.IsNullOrWhiteSpace(txtScaleIPRowNumber.Text))
@@ -239,7 +239,7 @@ namespace DalroZa
             }
         }
         #endregion
-        #region CHECKBOX_eVENTS
+        #region CHECKBOX_EVENTS
         private void ChkBoxAutoSend_CheckStateChanged(object sender, EventArgs e)
         {
             Properties.Settings.Default.IsOtoSendScale = ChkBoxAutoSend.Checked;
